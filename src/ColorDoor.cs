@@ -1,7 +1,5 @@
 using UnityEngine;
 using DG.Tweening;
-using ProBuilder2.Common;
-using ProBuilder2.MeshOperations;
 
 /// <summary>
 /// Cycles the door's own material through three half-brightness colours forever, 0.3 s per step.

@@ -62,8 +62,7 @@ public class Cover : MonoBehaviour
 
 	public void OnCloseSetting ()
 	{
-		// This leaves isSettingOpen unchanged, so the next OnSetting tap may hide the panel again
-		// instead of showing it.
+		isSettingOpen = false;
 		UITween.HideTween ("Setting");
 	}
 

@@ -500,8 +500,7 @@ public class Garage : ZallalinComponent
 		upgredeButton.SetChoosed (false);
 		buyCarButton.SetChoosed (false);
 
-		// The wheel index is sent to the paint control, not to wheelControl.
-		paintItemControl.JumpTo (GetNowWheelNumber());
+		wheelControl.JumpTo (GetNowWheelNumber());
 		FreashPage ();
 	}
 

@@ -1,0 +1,6 @@
+public enum TransformProperties
+{
+	Position,
+	Rotaition,
+	Scale
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class WatchAdToUnlockItem : MonoBehaviour
+{
+	public static void CloseInfo ()
+	{
+		foreach (WatchAdToUnlockItem item in FindObjectsOfType<WatchAdToUnlockItem> ())
+			Destroy (item.gameObject);
+	}
+}
