@@ -2,7 +2,6 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
-using System.Linq;
 
 namespace UnityEngine
 {
@@ -12,7 +11,6 @@ namespace UnityEngine
 	{
 		public float x, y;
 		public Vector2 (float x, float y) { this.x = x; this.y = y; }
-		public static Vector2 zero { get { return new Vector2 (0, 0); } }
 		public static float Distance (Vector2 a, Vector2 b) { return (float)Math.Sqrt ((a.x - b.x) * (a.x - b.x) + (a.y - b.y) * (a.y - b.y)); }
 		public override string ToString () { return string.Format (CultureInfo.InvariantCulture, "({0:F2}, {1:F2})", x, y); }
 	}
@@ -177,9 +175,6 @@ namespace UnityEngine
 		public Vector3 localScale { get { return localScl; } set { localScl = value; } }
 		public Transform parent { get { return parentTransform; } set { SetParent (value, true); } }
 		public Transform root { get { return parentTransform == null ? this : parentTransform.root; } }
-		public int childCount { get { return children.Count; } }
-		public Transform GetChild (int index) { return children [index]; }
-		public Transform Find (string n) { return children.FirstOrDefault (c => c.name == n); }
 
 		public Vector3 position {
 			get { return parentTransform == null ? localPos : parentTransform.TransformPoint (localPos); }

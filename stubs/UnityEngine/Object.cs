@@ -54,13 +54,6 @@ namespace UnityEngine
 			return (Object)original.MemberwiseClone ();
 		}
 		public static T Instantiate<T> (T original) where T : Object { return (T)Instantiate ((Object)original); }
-		public static T Instantiate<T> (T original, Transform parent) where T : Object
-		{
-			T copy = Instantiate (original);
-			GameObject g = copy as GameObject ?? (copy as Component).gameObject;
-			g.transform.SetParent (parent, false);
-			return copy;
-		}
 
 		public static Object[] FindObjectsOfType (Type t, bool includeInactive = false)
 		{
@@ -168,12 +161,6 @@ namespace UnityEngine
 		internal MonoBehaviour owner;
 	}
 
-	public class WaitForSeconds
-	{
-		internal float left;
-		public WaitForSeconds (float seconds) { left = seconds; }
-	}
-
 	public class MonoBehaviour : Behaviour
 	{
 		public Coroutine StartCoroutine (IEnumerator routine)
@@ -230,7 +217,6 @@ namespace UnityEngine
 		{
 			stepping = true;
 			Time.deltaTime = dt;
-			Time.time += dt;
 			Input.BeginFrame ();
 			try {
 				foreach (MonoBehaviour b in Live ())
@@ -251,8 +237,6 @@ namespace UnityEngine
 						routines.Remove (co);
 						continue;
 					}
-					var wait = co.routine.Current as WaitForSeconds;
-					if (wait != null && (wait.left -= dt) > 0) continue;
 					if (!Advance (co)) routines.Remove (co);
 				}
 			} finally {

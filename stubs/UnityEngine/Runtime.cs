@@ -13,7 +13,6 @@ namespace UnityEngine
 	public static class Time
 	{
 		public static float deltaTime { get; internal set; }
-		public static float time { get; internal set; }
 	}
 
 	public enum KeyCode { None, A, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z, Space, Return, Escape }
@@ -59,7 +58,6 @@ namespace UnityEngine
 		public static void SetInt (string key, int value) { Set (key, value.ToString ()); }
 		public static void SetFloat (string key, float value) { Set (key, value.ToString (CultureInfo.InvariantCulture)); }
 		public static void SetString (string key, string value) { Set (key, value); }
-		public static bool HasKey (string key) { return Values.ContainsKey (key); }
 		public static void DeleteAll ()
 		{
 			Values.Clear ();
