@@ -31,10 +31,8 @@ namespace UnityEngine
 				g.transform.Detach ();
 				Engine.Kill (g);
 			} else if (o is Component c && !(c is Transform)) {
-				if (c.awoken && c.gameObject.activeInHierarchy && Engine.IsEnabled (c)) Engine.Send (c, "OnDisable");
-				if (c.awoken) Engine.Send (c, "OnDestroy");
+				Engine.Kill (c, c.gameObject.activeInHierarchy);
 				c.gameObject.components.Remove (c);
-				c.destroyed = true;
 			} else o.destroyed = true;
 		}
 
@@ -318,13 +316,16 @@ namespace UnityEngine
 		{
 			foreach (Transform t in g.transform.children.ToArray ()) Kill (t.gameObject);
 			bool on = g.activeInHierarchy;
-			foreach (Component c in g.components.ToArray ()) {
-				if (c.awoken && on && IsEnabled (c)) Send (c, "OnDisable");
-				if (c.awoken) Send (c, "OnDestroy");
-				c.destroyed = true;
-			}
+			foreach (Component c in g.components.ToArray ()) Kill (c, on);
 			g.destroyed = true;
 			all.Remove (g);
+		}
+
+		internal static void Kill (Component c, bool on)
+		{
+			if (c.awoken && on && IsEnabled (c)) Send (c, "OnDisable");
+			if (c.awoken) Send (c, "OnDestroy");
+			c.destroyed = true;
 		}
 
 		internal static void MakeAsset (GameObject g)
