@@ -233,6 +233,7 @@ public static class Scenes
 		GoUpTriger gt = G ("RideTrigger", null, false).A<GoUpTriger> ();
 		gt.car = car;
 		gt.gameObject.A<Collider> ();
+		G ("Player", null, false).A<Collider> ();
 		GameObject door = G ("ColorDoor", null, false);
 		door.A<Renderer> ();
 		door.A<ColorDoor> ();

@@ -90,7 +90,7 @@ public class DailyBonusCtrl : GameWindowInterface {
             }else{
                 // Only day-of-year is stored. For example, stored 120 and today 121 advances the
                 // streak, while today 123 resets it to 0.
-                if(DateTime.Now.DayOfYear - lastDay == 1){
+                if(DateTime.Now.AddDays(-1).DayOfYear == lastDay){
                     lastDayNumber ++;
                     PlayerPrefs.SetInt(DayNumber, lastDayNumber);
                 }else{
@@ -150,7 +150,7 @@ public class DailyBonusCtrl : GameWindowInterface {
 				index = -1;
 				PlayerPrefs.SetInt("DailyBouns", -1);
 			}
-			if(nowDay - lastDay == 1){
+			if(nowDay - lastDay == 1 || System.DateTime.Now.AddDays(-1).DayOfYear == lastDay){
 				PlayerPrefs.SetInt("NowDay", nowDay);
 				index ++;
 				PlayerPrefs.SetInt("DailyBouns", index);

@@ -16,7 +16,7 @@ public class GoUpTriger : MonoBehaviour
 
 	void Update ()
 	{
-		if (Input.GetKeyDown (KeyCode.V)) {
+		if (havePeople && Input.GetKeyDown (KeyCode.V)) {
 			
 			FadeEffect.DoFade (1, gameObject, "DoRide");
 			DarkTonic.MasterAudio.MasterAudio.PlaySound ("Ride");

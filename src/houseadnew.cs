@@ -72,6 +72,10 @@ public class houseadnew : ZallalinComponent {
 		// The reply splits on "-vg-": field 1 is the click link and field 2 is the image URL, and
 		// both must be http or https.
 		string[] arr = www.text.Split(new string[]{"-vg-"}, System.StringSplitOptions.None);
+		if(!string.IsNullOrEmpty(www.error) || arr.Length < 3){
+			Debug.LogError("house ad Error:" + www.error);
+			yield break;
+		}
 		bannerurl = arr[1].ToString();
 		if(!IsWebUrl(bannerurl) || !IsWebUrl(arr[2].ToString())){
 			(GetComponent<Image>() ).sprite = null;
@@ -85,7 +89,7 @@ public class houseadnew : ZallalinComponent {
 			www.LoadImageIntoTexture(bannerimg);
 			(GetComponent<Image>() ).color = new Color(1, 1, 1, 1);
 			// The sprite rect is fixed at 300x250, matching the texture made above.
-			Sprite adsprite = Sprite.Create(www.texture, new Rect(0, 0, 300, 250), new Vector2(0.5f, 0.5f));
+			Sprite adsprite = Sprite.Create(bannerimg, new Rect(0, 0, 300, 250), new Vector2(0.5f, 0.5f));
 			(GetComponent<Image>() ).sprite = adsprite;
 		} else {
 			(GetComponent<Image>() ).sprite = null;

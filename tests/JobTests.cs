@@ -82,6 +82,11 @@ public class TitleTests : Play
 		Run ("scene Cover", "wait 0.1");
 		Assert.Equal (300, Obj ("housead").GetComponent<Image> ().sprite.texture.width);
 		Assert.Contains ("Application.OpenURL: http://adserver.example/landing.html", Run ("click housead", "wait 0.1"));
+		string proxy = Environment.GetEnvironmentVariable ("http_proxy");
+		Environment.SetEnvironmentVariable ("http_proxy", "http://127.0.0.1:9");
+		Assert.Contains ("house ad Error:", Run ("scene Cover", "wait 0.1"));
+		Environment.SetEnvironmentVariable ("http_proxy", proxy);
+		Assert.Null (Obj ("housead").GetComponent<Image> ().sprite);
 	}
 }
 
@@ -256,7 +261,9 @@ public class LevelTests : Play
 	[Fact]
 	public void BoardAndLeaveTheCar ()
 	{
-		Assert.Contains ("MasterAudio plays Ride", Run ("scene Level", "key V", "wait 1.1"));
+		Run ("scene Level", "key V", "wait 1.1");
+		Assert.False (Get<VehicleController> ().isCanUse);
+		Assert.Contains ("MasterAudio plays Ride", Run ("call RideTrigger.OnTriggerEnter Player", "key V", "wait 1.1"));
 		Assert.True (Get<VehicleController> ().isCanUse);
 		Run ("key C", "wait 1.1");
 		Assert.False (Get<VehicleController> ().isCanUse);

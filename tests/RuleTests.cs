@@ -20,7 +20,7 @@ public class RuleTests : Play
 	[InlineData (3, 2, 100)]
 	public void DailyStreakAdvancesWrapsAndRestarts (int daysAgo, int slot, int coins)
 	{
-		PlayerPrefs.SetInt ("NowDay", DateTime.Now.DayOfYear - daysAgo);
+		PlayerPrefs.SetInt ("NowDay", DateTime.Now.AddDays (-daysAgo).DayOfYear);
 		PlayerPrefs.SetInt ("DailyBouns", slot);
 		Daily ();
 		Assert.Equal (coins, Get<DailyBonusCtrl> ().nowDay.coins);
@@ -39,7 +39,7 @@ public class RuleTests : Play
 	public void DailyLoopTypeAtTheLastDay (DailyBonusCtrl.loopType loop, int dayNumber)
 	{
 		Daily ("set DailyBonusCtrl.dayLoop " + loop);
-		PlayerPrefs.SetInt ("NowDay", DateTime.Now.DayOfYear - 1);
+		PlayerPrefs.SetInt ("NowDay", DateTime.Now.AddDays (-1).DayOfYear);
 		PlayerPrefs.SetInt ("DayNumber", 4);
 		Run ("call DailyBonusCtrl.CheckIsNewDay");
 		Assert.Equal (dayNumber, PlayerPrefs.GetInt ("DayNumber"));
