@@ -84,8 +84,9 @@ public class TitleTests : Play
 		Assert.Contains ("Application.OpenURL: http://adserver.example/landing.html", Run ("click housead", "wait 0.1"));
 		string proxy = Environment.GetEnvironmentVariable ("http_proxy");
 		Environment.SetEnvironmentVariable ("http_proxy", "http://127.0.0.1:9");
-		Assert.Contains ("house ad Error:", Run ("scene Cover", "wait 0.1"));
+		string o = Run ("scene Cover", "wait 0.1");
 		Environment.SetEnvironmentVariable ("http_proxy", proxy);
+		Assert.Contains ("house ad Error:", o);
 		Assert.Null (Obj ("housead").GetComponent<Image> ().sprite);
 	}
 }
