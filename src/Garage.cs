@@ -133,7 +133,7 @@ public class Garage : ZallalinComponent
 	public void ShowGarageTip1(){
 	// The tip appears only when no widget is open, and the counter goes up only then.
 	if (WidgetManager.Instance.nowStackSize == 0) {
-		GameObject _dff = (GameObject)Instantiate (Resources.Load ("Garege_Tip1"));
+		Instantiate (Resources.Load ("Garege_Tip1"));
 		PlayerPrefs.SetInt ("ShowGarageTip1", PlayerPrefs.GetInt ("ShowGarageTip1", 0) + 1);
 	}
 	}
@@ -200,18 +200,18 @@ public class Garage : ZallalinComponent
 	{
 		GDEItemData _dat = cars [nowCar].wheel_list [i];
 
-		CarItemsView paintData = wheelScroller.activeCellViews [3] as CarItemsView;
+		CarItemsView wheelData = wheelScroller.activeCellViews [3] as CarItemsView;
 
 		// Unlike paint, wheels are matched by reference rather than by resource name.
-		if (paintData._data == _dat) {
-			paintData.type = CarItemsView.ItemType.wheel;
+		if (wheelData._data == _dat) {
+			wheelData.type = CarItemsView.ItemType.wheel;
 
-			paintData.OnClick ();
+			wheelData.OnClick ();
 		} else {
-			paintData = wheelScroller.activeCellViews [2] as CarItemsView;
-			if (paintData._data == _dat) {
-				paintData.type = CarItemsView.ItemType.wheel;
-				paintData.OnClick ();
+			wheelData = wheelScroller.activeCellViews [2] as CarItemsView;
+			if (wheelData._data == _dat) {
+				wheelData.type = CarItemsView.ItemType.wheel;
+				wheelData.OnClick ();
 			}
 		}
 		FreashPage ();
@@ -242,7 +242,7 @@ public class Garage : ZallalinComponent
 		// After a one-second delay the same steps run as in the branch above.
 		if (cars [nowCar].temppaint.isunlcok == true && cars [nowCar].tempwheel.isunlcok == true) {			
 			Main.Sington ().GetUserData ().nowcar = GetNowCar ().Key;
-			milaTor.Widget.UITween.ShowTween ("levelselectedPanel");
+			UITween.ShowTween ("levelselectedPanel");
 
 			NotificationCenter.DefaultCenter.PostNotification (this, "FreashScene");
 			levelIsOpen = true;
@@ -253,7 +253,7 @@ public class Garage : ZallalinComponent
 			NotificationCenter.DefaultCenter.PostNotification (this, "FreashPartyBusSurface");
 			DOVirtual.DelayedCall (1f, () => {
 				Main.Sington ().GetUserData ().nowcar = GetNowCar ().Key;
-				milaTor.Widget.UITween.ShowTween ("levelselectedPanel");
+				UITween.ShowTween ("levelselectedPanel");
 
 				NotificationCenter.DefaultCenter.PostNotification (this, "FreashScene");
 				levelIsOpen = true;
