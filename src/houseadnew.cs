@@ -19,8 +19,8 @@ public class houseadnew : ZallalinComponent {
 
 	void Awake(){
 		name = "housead";
-		(GetComponent<Image>() ).sprite = null;
-		(GetComponent<Image>() ).color = new Color(1, 1, 1, 0);
+		GetComponent<Image>().sprite = null;
+		GetComponent<Image>().color = new Color(1, 1, 1, 0);
 		StartCoroutine(loadbanner());
 
 		if(!ZallalinSDK.Instance().isHouseadOpen){
@@ -59,7 +59,7 @@ public class houseadnew : ZallalinComponent {
 	public void OnClick(){
 		// The Image starts transparent with no sprite, so taps do nothing until a banner has
 		// loaded.
-		if((GetComponent<Image>() ).sprite != null){
+		if(GetComponent<Image>().sprite != null){
 			StartCoroutine(makeclick());
 		}
 	}
@@ -76,23 +76,23 @@ public class houseadnew : ZallalinComponent {
 			Debug.LogError("house ad Error:" + www.error);
 			yield break;
 		}
-		bannerurl = arr[1].ToString();
-		if(!IsWebUrl(bannerurl) || !IsWebUrl(arr[2].ToString())){
-			(GetComponent<Image>() ).sprite = null;
+		bannerurl = arr[1];
+		if(!IsWebUrl(bannerurl) || !IsWebUrl(arr[2])){
+			GetComponent<Image>().sprite = null;
 			Debug.LogError("house ad Error: unexpected link");
 			yield break;
 		}
-		www = new WWW (arr[2].ToString());
+		www = new WWW (arr[2]);
 		bannerimg = new Texture2D(300, 250, TextureFormat.RGB24, false);
 		yield return www;
 		if(string.IsNullOrEmpty(www.error)){
 			www.LoadImageIntoTexture(bannerimg);
-			(GetComponent<Image>() ).color = new Color(1, 1, 1, 1);
+			GetComponent<Image>().color = Color.white;
 			// The sprite rect is fixed at 300x250, matching the texture made above.
 			Sprite adsprite = Sprite.Create(bannerimg, new Rect(0, 0, 300, 250), new Vector2(0.5f, 0.5f));
-			(GetComponent<Image>() ).sprite = adsprite;
+			GetComponent<Image>().sprite = adsprite;
 		} else {
-			(GetComponent<Image>() ).sprite = null;
+			GetComponent<Image>().sprite = null;
 			Debug.LogError("house ad Error:" + www.error);
 		}
 	}
