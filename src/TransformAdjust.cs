@@ -147,8 +147,7 @@ public class TransformAdjust : MonoBehaviour
             // Local adds in parent space: a local position of (1,2,3) plus (0,1,0) gives (1,3,3).
             if (targetSpace == TransformAdjustSpace.Local)
             {
-                tempValue = adjustValue + current;
-                CurrentValue = tempValue;
+                CurrentValue = adjustValue + current;
             }
             else if (targetSpace == TransformAdjustSpace.Self)
             {
@@ -166,8 +165,7 @@ public class TransformAdjust : MonoBehaviour
                 {
                     // Scale has no Translate or Rotate form, so it falls back to adding the
                     // vector.
-                    tempValue = adjustValue + current;
-                    CurrentValue = tempValue;
+                    CurrentValue = adjustValue + current;
                 }
             }
             else
@@ -183,8 +181,7 @@ public class TransformAdjust : MonoBehaviour
                 }
                 else
                 {
-                    tempValue = adjustValue + current;
-                    CurrentValue = tempValue;
+                    CurrentValue = adjustValue + current;
                 }
             }
         }
@@ -199,8 +196,7 @@ public class TransformAdjust : MonoBehaviour
         } else if (targetCaculation == TransformAdjustCalculation.SetValue)
         {
             // Replaces the value outright; the current value is not used.
-            tempValue = adjustValue;
-            CurrentValue = tempValue;
+            CurrentValue = adjustValue;
         }
     }
 }
