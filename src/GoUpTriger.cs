@@ -30,12 +30,12 @@ public class GoUpTriger : MonoBehaviour
 
 	void DoUnRide ()
 	{
-		Hashtable _has = new Hashtable ();
-		_has.Add ("RideCar", this);
+		Hashtable data = new Hashtable ();
+		data.Add ("RideCar", this);
 
 		// Turning off isCanUse stops the vehicle from taking input once the rider leaves.
 		car.GetComponent<VehicleController> ().isCanUse = false;
-		NotificationCenter.DefaultCenter.PostNotification (this, "UnRideCar", _has);
+		NotificationCenter.DefaultCenter.PostNotification (this, "UnRideCar", data);
 
 	}
 
@@ -43,9 +43,9 @@ public class GoUpTriger : MonoBehaviour
 	{
 		
 		car.GetComponent<VehicleController> ().isCanUse = true;
-		Hashtable _has = new Hashtable ();
-		_has.Add ("RideCar", this);
-		NotificationCenter.DefaultCenter.PostNotification (this, "RideCar", _has);
+		Hashtable data = new Hashtable ();
+		data.Add ("RideCar", this);
+		NotificationCenter.DefaultCenter.PostNotification (this, "RideCar", data);
 	}
 
 	void OnTriggerEnter (Collider other)
