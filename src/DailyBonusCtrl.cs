@@ -104,7 +104,7 @@ public class DailyBonusCtrl : GameWindowInterface {
 		// Opening an already open window closes it instead.
 		if(isActivate){CloseWindow();return;}
 		isActivate = true;
-		transform.localPosition = new Vector3(0, 0, 0);
+		transform.localPosition = Vector3.zero;
 		FreashData();
 	}
 
@@ -270,7 +270,7 @@ public class DailyBonusCtrl : GameWindowInterface {
 
 	public void WatchButtonFun(){
 		if(WatchADsReward != null){
-			WatchADsReward.finishWatchAdAction = new System.Action(WatchReward);
+			WatchADsReward.finishWatchAdAction = WatchReward;
 			WatchADsReward.availableActionButton = OnClickWatchVideo;
 		}
 
@@ -295,7 +295,6 @@ public class DailyBonusCtrl : GameWindowInterface {
 	/// This is true once FreashData has stored today's day, whether or not the reward was claimed.
 	/// </summary>
 	public static bool IsGot(){
-		int index = PlayerPrefs.GetInt("DailyBouns", -1);
 		int lastDay = PlayerPrefs.GetInt("NowDay", 0);
 		if(System.DateTime.Now.DayOfYear != lastDay){
 			return false;
